@@ -1,0 +1,105 @@
+using UnityEngine;
+
+[AddComponentMenu("Level/Winpoints")]
+public class Winpoints : MonoBehaviour
+{
+	public	GameObject	player;		// Player GameObject inside Winpoints collider
+    public  GameObject[] robot;     // Robot GameObject inside Winpoints collider
+
+	private float   distance;
+	private int     totalpoints;
+	private float   startTime;
+	private string  levelName;
+	
+	public string nextLevelName
+	{
+		get { return levelName; }
+	}
+
+	void Awake()
+	{
+		// Put win in game managers
+		GameManager.Instance.win = this;
+	}
+
+	void Start()
+	{
+		startTime = Time.time;
+		levelName = gameObject.name;
+	}
+
+	void Update()
+	{
+		for (int i = 0; i < robot.Length; ++i)
+		{
+			// Any robot within 3 units of the player ends the game, and End can run again on later
+			// frames until the scene unloads.
+			distance = (player.transform.position - robot[i].transform.position).magnitude;
+
+		    if (distance < 3.0f)
+			{
+				End();
+		    }
+		}
+	}
+
+	public void IncrementScore(int amount)
+	{
+		totalpoints += amount;
+	}
+
+	void DetermineScore(float currentTime)
+	{
+		// startTime/currentTime shrinks as time passes, e.g. start 10s, finish 40s gives 0.25, so
+		// 100 points adds 250.
+		float modif = startTime / currentTime;
+
+		// Time score
+		int timescore = Mathf.FloorToInt(totalpoints * modif * 10);
+
+		// Add to total
+		totalpoints += timescore;
+
+		Debug.Log("Time Score: " + timescore);
+	}
+
+	public void NextLevel()
+	{
+		// Determine score
+		DetermineScore(Time.time);
+
+		// Set player prefs
+		SetPlayerPrefs();
+
+		UICameraManager.Instance.LevelResults(true);
+	}
+
+	public void End()
+	{
+		DetermineScore(Time.time);
+		SetPlayerPrefs();
+
+		// Delete UICamera and load end
+		Destroy(UICameraManager.Instance.gameObject);
+		GameManager.Instance.LoadAndDelete(GMBase.END, levelName);
+	}
+
+	void SetPlayerPrefs()
+	{
+		// Set player prefs - number of hearts collected and total score
+		int total = 0;
+		int collected = 0;
+
+		if (GameManager.Instance.levelController != null)
+		{
+			collected = GameManager.Instance.levelController.numHeartsCollected;
+			total = GameManager.Instance.levelController.totalNumOfHearts;
+		}
+
+		// Set player prefs
+		PlayerPrefs.SetString("LastLevel", levelName);
+		PlayerPrefs.SetInt(levelName + "Score", totalpoints);
+		PlayerPrefs.SetInt(levelName + "-Hearts-Collected", collected);
+		PlayerPrefs.SetInt(levelName + "-Hearts-Total", total);
+	}
+}
