@@ -183,9 +183,10 @@ public class AstarAI : MonoBehaviour {
      /// </summary>
  	public void GetRandomPath()
  	{
- 		// Random.Range with ints excludes the max. The pick is retried until it differs from both
- 		// the current and the previous waypoint, so the list must offer a third choice.
- 		RandomPath = Random.Range(0,waypoints.Count-1);
+ 		// Random.Range with ints excludes the max, so the whole list is offered. The pick is retried
+ 		// until it differs from both the current and the previous waypoint, so the list must offer
+ 		// a third choice.
+ 		RandomPath = Random.Range(0,waypoints.Count);
  		
 		if (RandomPath != CurrentWay && RandomPath != lastway)
 		{
@@ -210,9 +211,9 @@ public class AstarAI : MonoBehaviour {
  	public void Rangein()
  	{
  		// Re-targets at most once per delay. Within 8 units the next call is allowed at once, and
- 		// the player position itself is the target. Further away, the target is offset by 0 to
- 		// magnitude/2 in +x and +z and clamped between the wall objects. At 20 units that is up to
- 		// 10 units off, with a 20/35 × 1 ≈ 0.57 s wait.
+ 		// the player position itself is the target. Further away, the target is offset by up to
+ 		// magnitude/2 either way on x and z and clamped between the wall objects. At 20 units that is
+ 		// up to 10 units off, with a 20/35 × 1 ≈ 0.57 s wait.
  		if(Time.time >= nexttime)
  		{
  		old = targetPosition;
@@ -226,7 +227,7 @@ public class AstarAI : MonoBehaviour {
 			else
 			{
 				randommod = magnitude/2;
-				randomx = tempPlayerTarget.x + UnityEngine.Random.Range(0,randommod);
+				randomx = tempPlayerTarget.x + UnityEngine.Random.Range(-randommod,randommod);
 			
 				if(randomx > xwall.transform.position.x)
 				{
@@ -238,7 +239,7 @@ public class AstarAI : MonoBehaviour {
 					randomx = negxwall.transform.position.x;
 				}
 				
-				randomz = tempPlayerTarget.z + UnityEngine.Random.Range(0,randommod);
+				randomz = tempPlayerTarget.z + UnityEngine.Random.Range(-randommod,randommod);
 				
 				if (randomz > zwall.transform.position.z)
 				{
@@ -270,7 +271,7 @@ public class AstarAI : MonoBehaviour {
  		// name match wins, so names should be unique. The pick repeats if it lands on the current
  		// or previous waypoint.
  		Waypointmanager wp = waypoints[RandomPath].GetComponent<Waypointmanager>();
- 		aofp = wp.waypoints.Length-1;
+ 		aofp = wp.waypoints.Length;
  		whichpath = UnityEngine.Random.Range(0,aofp);
 		for(int i = 0; i < waypoints.Count; i++)
 	    {

@@ -159,13 +159,13 @@ public class ControlsBase : MonoBehaviour
 	public bool GetA_Select()
 	{
 		bool bResult = false;
-		// The loop does not stop early. The last non-null player's result overwrites the earlier
-		// ones, so a press from player 1 is lost if player 4 reports false.
+		// The loop does not stop early, so every player's press edge is tracked, and a press from
+		// any player counts.
 		for(int i = 0; i < mPlayers.Count; ++i)
 		{
 			if(mPlayers[i] != null)
 			{
-				bResult = mPlayers[i].GetA_Select();
+				bResult = mPlayers[i].GetA_Select() || bResult;
 			}
 		}
 		
@@ -178,7 +178,7 @@ public class ControlsBase : MonoBehaviour
 		{
 			if(mPlayers[i] != null)
 			{
-				bResult = mPlayers[i].GetB_Select();
+				bResult = mPlayers[i].GetB_Select() || bResult;
 			}
 		}
 		

@@ -125,17 +125,17 @@ public class GamePadController : MonoBehaviour
 		return padState.Triggers.Right;
 	}
 	/// <summary>
-	/// Left maps to +1 and Right to -1. If both are pressed, Left wins.
+	/// Right maps to +1 and Left to -1, as the sticks do. If both are pressed, Left wins.
 	/// </summary>
 	public float DP_X()
 	{
 		if(DP_Left())
 		{
-			return 1.0f;
+			return -1.0f;
 		}
 		else if(DP_Right())
 		{
-			return -1.0f;
+			return 1.0f;
 		}
 		return 0;
 	}

@@ -151,9 +151,8 @@ public class LevelController : MonoBehaviour
     {
         GameObject entranceWall = null;
 
-        // Range with ints excludes the max, so the pick is one of the first Length-1 walls. A
-        // single wall gives no entrance, yet portalSpawned is still set.
-        int aWall = walls.Length - 1;
+        // Range with ints excludes the max, so the pick is any of the walls.
+        int aWall = walls.Length;
 
         if (aWall > 0)
         {

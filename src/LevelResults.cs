@@ -73,7 +73,7 @@ public class LevelResults : MonoBehaviour
 		showHearts = true;
 
 		yield return new WaitForSeconds(0.5f);
-		// The A button is enabled here rather than through showButton, which stays false.
+		showButton = true;
 		ObjectManager.Set_Active(aButton.gameObject, true);
 		GameManager.Instance.SetMenuButtonState(aButton, true);
 
