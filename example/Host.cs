@@ -69,7 +69,7 @@ public static class Host
 		GameObject part = new GameObject(name);
 		part.transform.parent = parent;
 		part.transform.localPosition = new Vector3(x, 0, z);
-		return part.AddComponent<T>();
+		return part.GetComponent<T>() ?? part.AddComponent<T>();
 	}
 
 	static SpriteText Label(Transform parent, string name, string text, float z = 0)
