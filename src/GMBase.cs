@@ -50,19 +50,18 @@ public class GMBase : MonoBehaviour
 	public void LoadAndDelete(string levelToLoad, string levelToDelete)
 	{
 		Application.LoadLevelAdditive(levelToLoad);
-
-		GameObject level = GameObject.Find(levelToDelete);
-		if (level != null)
-		{
-			Destroy(level);
-		}
-
+		Delete(levelToDelete);
 		loadedLevel = levelToLoad;
 	}
 
 	public void DeleteAll()
 	{
-		GameObject level = GameObject.Find(loadedLevel);
+		Delete(loadedLevel);
+	}
+
+	void Delete(string levelName)
+	{
+		GameObject level = GameObject.Find(levelName);
 		if (level != null)
 		{
 			Destroy(level);
