@@ -67,7 +67,7 @@ public class SoundManager : MonoBehaviour
 
 	public void FadeOut(string name, float step)
 	{
-		Source(name).volume = Mathf.Clamp01(Source(name).volume - step);
+		FadeIn(name, -step);
 	}
 
 	public void Stop(string name)
