@@ -18,9 +18,9 @@ public class AutoScroll : MonoBehaviour
 		}
 	}
 
+	// Back to the top; the panel being hidden is what stops the scrolling.
 	public void Reset()
 	{
-		canScroll = false;
 		list.ScrollPosition = 0f;
 	}
 }

@@ -70,6 +70,10 @@ public class JobTests
 		Find("BButton").GetComponent<UIButton>().Press();
 		Assert.Equal(0f, list.ScrollPosition);
 		Assert.NotNull(Find("TitleScreen"));
+		// A second visit scrolls again.
+		Key(KeyCode.Return);
+		Engine.Run(1f);
+		Assert.True(list.ScrollPosition > 0);
 	}
 
 	[Fact]
