@@ -2,6 +2,7 @@
 // in code, plus the pad commands and the text screen. Used by the start (Program.cs) and the tests.
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Pathfinding;
 using UnityEngine;
@@ -247,44 +248,80 @@ public static class Host
 	}
 
 	// A pad button is held for one frame, and shows up as the matching joystick key, as a real pad's
-	// does; sticks and triggers keep their values.
-	public static void Pad(string control, params float[] values)
+	// does; sticks and triggers keep their values. False, with nothing done, for an unknown control or
+	// a missing or wrong value.
+	public static bool Pad(string control, params float[] values)
 	{
 		ref GamePadState pad = ref GamePad.Pads[0];
+		if (values.Any(float.IsNaN))
+		{
+			return false;
+		}
 		switch (control)
 		{
-			case "LS": pad.ThumbSticks.Left.X = values[0]; pad.ThumbSticks.Left.Y = values[1]; return;
-			case "RS": pad.ThumbSticks.Right.X = values[0]; pad.ThumbSticks.Right.Y = values[1]; return;
-			case "LT": pad.Triggers.Left = values[0]; return;
-			case "RT": pad.Triggers.Right = values[0]; return;
+			case "LS" when values.Length > 1: pad.ThumbSticks.Left.X = values[0]; pad.ThumbSticks.Left.Y = values[1]; return true;
+			case "RS" when values.Length > 1: pad.ThumbSticks.Right.X = values[0]; pad.ThumbSticks.Right.Y = values[1]; return true;
+			case "LT" when values.Length > 0: pad.Triggers.Left = values[0]; return true;
+			case "RT" when values.Length > 0: pad.Triggers.Right = values[0]; return true;
 		}
 		int button = Array.IndexOf(padButtons, control);
+		object state = button >= 0 ? pad.Buttons : pad.DPad;
+		FieldInfo field = state.GetType().GetField(control);
+		if (field == null)
+		{
+			return false;
+		}
 		if (button >= 0)
 		{
 			Engine.Press(KeyCode.JoystickButton0 + button);
 			Engine.Press(KeyCode.Joystick1Button0 + button);
 		}
-		object state = button >= 0 ? pad.Buttons : pad.DPad;
 		foreach (ButtonState value in new[] { ButtonState.Pressed, ButtonState.Released })
 		{
-			state.GetType().GetField(control).SetValue(state, value);
+			field.SetValue(state, value);
 			if (button >= 0) pad.Buttons = (GamePadButtons)state; else pad.DPad = (GamePadDPad)state;
 			if (value == ButtonState.Pressed) Engine.Frame();
 		}
+		return true;
 	}
 
 	public static string Show()
 	{
 		StringBuilder screen = new StringBuilder();
 		screen.AppendLine("levels: " + string.Join(" ", Engine.Scenes.Keys.Where(s => GameObject.Find(s) != null)));
-		foreach (SpriteText text in Object.FindObjectsOfType(typeof(SpriteText)))
+		// A text faded out is not seen; one fading shows its alpha.
+		foreach (SpriteText text in Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>().Where(t => t.color.a > 0))
 		{
-			screen.AppendLine(text.name + ": " + text.Text);
+			screen.AppendLine(text.name + ": " + text.Text + (text.color.a < 1 ? " (alpha " + text.color.a.ToString("0.00") + ")" : string.Empty));
 		}
-		GameObject player = GameObject.Find("Player");
-		if (player != null)
+		foreach (MenuNavigation nav in Object.FindObjectsOfType(typeof(MenuNavigation)).Cast<MenuNavigation>().Where(n => n.canUse))
 		{
-			screen.AppendLine("player: " + player.transform.position);
+			screen.AppendLine("highlight: " + nav.buttons[nav.buttonPosition].name);
+		}
+		foreach (AutoScroll scroll in Object.FindObjectsOfType(typeof(AutoScroll)))
+		{
+			screen.AppendLine("credits scroll: " + scroll.list.ScrollPosition.ToString("0.00"));
+		}
+		foreach (Pulse pulse in Object.FindObjectsOfType(typeof(Pulse)).Cast<Pulse>().Where(p => p.canUpdate))
+		{
+			screen.AppendLine("pulse ring: size " + pulse.ring.localScale.x.ToString("0.00") + ", speed " + pulse.speed.ToString("0.00"));
+		}
+		foreach (MoveAround player in Object.FindObjectsOfType(typeof(MoveAround)))
+		{
+			screen.AppendLine("player: " + player.transform.position + ", light at " + player.playerLight.eulerAngles.y.ToString("0") + " degrees");
+		}
+		foreach (CameraController view in Object.FindObjectsOfType(typeof(CameraController)))
+		{
+			screen.AppendLine("camera: " + view.cam.transform.position);
+		}
+		foreach (AstarAI enemy in Object.FindObjectsOfType(typeof(AstarAI)))
+		{
+			screen.AppendLine("enemy " + enemy.name + ": " + enemy.transform.position);
+		}
+		foreach (PortalExit portal in Object.FindObjectsOfType(typeof(PortalExit)))
+		{
+			Light light = portal.pLight.source;
+			screen.AppendLine("portal: " + portal.transform.position + ", light " + (light.enabled ? light.intensity.ToString("0.00") : "off") + ", camera " + (portal.pCamera.enabled ? "on" : "off"));
 		}
 		foreach (LevelController level in Object.FindObjectsOfType(typeof(LevelController)))
 		{
