@@ -32,13 +32,14 @@ public class Winpoints : MonoBehaviour
 	{
 		for (int i = 0; i < robot.Length; ++i)
 		{
-			// Any robot within 3 units of the player ends the game, and End can run again on later
-			// frames until the scene unloads.
+			// The first robot within 3 units of the player ends the game; the scene unloads at the
+			// end of the frame.
 			distance = (player.transform.position - robot[i].transform.position).magnitude;
 
 		    if (distance < 3.0f)
 			{
 				End();
+				return;
 		    }
 		}
 	}
@@ -50,9 +51,9 @@ public class Winpoints : MonoBehaviour
 
 	void DetermineScore(float currentTime)
 	{
-		// startTime/currentTime shrinks as time passes, e.g. start 10s, finish 40s gives 0.25, so
+		// 1/(1 + seconds in the level) shrinks as time passes, e.g. 3s in the level gives 0.25, so
 		// 100 points adds 250.
-		float modif = startTime / currentTime;
+		float modif = 1 / (1 + currentTime - startTime);
 
 		// Time score
 		int timescore = Mathf.FloorToInt(totalpoints * modif * 10);

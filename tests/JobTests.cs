@@ -191,8 +191,11 @@ public class JobTests
 		Level();
 		Collect(0);
 		float start = (float)Field(GameManager.Instance.win, "startTime");
+		GameObject second = new GameObject("Enemy2");
+		GameManager.Instance.win.robot = new[] { Enemy.gameObject, second };
+		second.transform.position = Player.position + new Vector3(0, 0, 2);
 		Caught();
-		Assert.Equal(500 + Mathf.FloorToInt(500 * start / (Time.time - 0.02f) * 10), PlayerPrefs.GetInt("mazeScore"));
+		Assert.Equal(500 + Mathf.FloorToInt(500 / (1 + Time.time - 0.02f - start) * 10), PlayerPrefs.GetInt("mazeScore"));
 		Assert.Equal("maze", PlayerPrefs.GetString("LastLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("maze-Hearts-Collected"));
 		Assert.Equal(4, PlayerPrefs.GetInt("maze-Hearts-Total"));
