@@ -269,7 +269,7 @@ public class AstarAI : MonoBehaviour {
  	{
  		// Picks one link of the current waypoint and finds it in this AI's list by name. The last
  		// name match wins, so names should be unique. The pick repeats if it lands on the current
- 		// or previous waypoint.
+ 		// or previous waypoint; a dead end, with one link, turns back.
  		Waypointmanager wp = waypoints[RandomPath].GetComponent<Waypointmanager>();
  		aofp = wp.waypoints.Length;
  		whichpath = UnityEngine.Random.Range(0,aofp);
@@ -281,7 +281,7 @@ public class AstarAI : MonoBehaviour {
 	    	}
 		}
 		
-		if (RandomPath != CurrentWay && RandomPath != lastway)
+		if (RandomPath != CurrentWay && (RandomPath != lastway || aofp == 1))
 		{
 			lastway = CurrentWay;
 			CurrentWay = RandomPath;

@@ -173,6 +173,12 @@ public class RuleTests
 		}
 		Assert.Equal(new[] { 2, 3 }, random.OrderBy(i => i));
 		Assert.Equal(new[] { 1, 3 }, next.OrderBy(i => i));
+		Find("Waypoint2").GetComponent<Waypointmanager>().waypoints = new[] { Find("Waypoint1") };
+		Field(enemy, "CurrentWay", 2);
+		Field(enemy, "RandomPath", 2);
+		Field(enemy, "lastway", 1);
+		enemy.NextPath();
+		Assert.Equal(1, Field(enemy, "RandomPath"));
 	}
 
 	[Fact]
