@@ -19,11 +19,13 @@ public class RuleTests
 		for (int i = 0; i < 4; i++) GamePad.Pads[i].IsConnected = true;
 		ControlsManager controls = ControlsManager.Instance;
 		Engine.Run(0.04f);
+		GamePad.Pads[0].Buttons.A = ButtonState.Pressed;
 		GamePad.Pads[0].Buttons.B = ButtonState.Pressed;
 		GamePad.Pads[2].ThumbSticks.Left.Y = -0.6f;
 		GamePad.Pads[3].DPad.Left = ButtonState.Pressed;
 		GamePad.Pads[1].DPad.Right = ButtonState.Pressed;
 		Engine.Frame();
+		Assert.True(controls.GetA_Select());
 		Assert.True(controls.GetB_Select());
 		Assert.Equal(-0.6f, controls.LS_Y());
 		Assert.Equal(-1f, controls.DP_X());
