@@ -37,8 +37,7 @@ public class PulsingLight : MonoBehaviour
 			else if (source.intensity < minIntensity)
 			{
 				updateSpeed += speed;
-				// Only counted while stopAtTime is set, so the count accumulates across calls and
-				// is never reset.
+				// Only counted while stopAtTime is set; StopPulsing(int) starts the count again.
 				if (stopAtTime) { ++timeToFinish; }
 			}
 
@@ -63,5 +62,6 @@ public class PulsingLight : MonoBehaviour
 	{
 		stopAtTime = true;
 		timeLength = length;
+		timeToFinish = 0;
 	}
 }
