@@ -26,7 +26,7 @@ public class CameraController : MonoBehaviour
 				GameObject GM = new GameObject();
                 GM.AddComponent<CameraController>();
                 GM.name = "CameraController"; 
-				mInstance = (CameraController)GM.GetComponent<CameraController>();
+				mInstance = GM.GetComponent<CameraController>();
 			}
 			return mInstance;
 		}

@@ -19,11 +19,11 @@ public class ControlsManager : ControlsBase
                 {
                     GameObject cm = (GameObject)GameObject.Instantiate(ObjectManager.LoadResource("Prefabs/", "ControlsManager"));
                     cm.name = "_ControlsManager";
-                    mInstance = (ControlsManager)cm.GetComponent<ControlsManager>();
+                    mInstance = cm.GetComponent<ControlsManager>();
                 }
                 else
                 {
-                    mInstance = (ControlsManager)Controller.GetComponent<ControlsManager>();
+                    mInstance = Controller.GetComponent<ControlsManager>();
                 }
             }
             return mInstance;

@@ -43,11 +43,11 @@ public class GameManager : GMBase
                 {
                     GameObject manager = (GameObject)GameObject.Instantiate(ObjectManager.LoadResource("Prefabs/", "GameManager"));
                     manager.name = "_GameManager"; 
-                    mInstance = (GameManager)manager.GetComponent<GameManager>();
+                    mInstance = manager.GetComponent<GameManager>();
                 }
                 else
                 {
-                    mInstance = (GameManager)GM.GetComponent<GameManager>();
+                    mInstance = GM.GetComponent<GameManager>();
                 }
             }
             return mInstance;
