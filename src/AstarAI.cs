@@ -34,7 +34,7 @@ public class AstarAI : MonoBehaviour {
 	private float randommod;
 	private Vector3 tempPlayerTarget;
 	private Vector3 targetPosition;
-	private Vector3 awesomesauce;
+	private Vector3 previousTarget;
 	private Vector3 old;
 	
 	private int currentWaypoint = 0;
@@ -124,8 +124,8 @@ public class AstarAI : MonoBehaviour {
  			inrange = true;
  			tempPlayerTarget = Player.transform.position;
  			// Chase speed rises as the player gets closer. At 35 units it is 1 + 1/9 ≈ 1.11, and
- 			// at 7 units it is 1 + 5/9 ≈ 1.56. The 35 matches distance.
- 			speedmod = 1 + (35/magnitude)/9;
+ 			// at 7 units it is 1 + 5/9 ≈ 1.56.
+ 			speedmod = 1 + (distance/magnitude)/9;
  		}
  		else
  		{
@@ -148,9 +148,9 @@ public class AstarAI : MonoBehaviour {
  			else
  			{
  				Rangein();
- 				// awesomesauce keeps the target from before the last Rangein call, so Rangein can
+ 				// previousTarget keeps the target from before the last Rangein call, so Rangein can
  				// skip a repeated path request.
- 				awesomesauce = old;
+ 				previousTarget = old;
  			}
  			return;
  		}
@@ -158,7 +158,7 @@ public class AstarAI : MonoBehaviour {
  		if(inrange)
  		{
  				Rangein();
-				awesomesauce = old;
+				previousTarget = old;
  		}
  		
  		// delta is the direction of travel
@@ -218,7 +218,7 @@ public class AstarAI : MonoBehaviour {
  		{
  		old = targetPosition;
  		targetPosition = tempPlayerTarget;
- 		if(targetPosition != awesomesauce)
+ 		if(targetPosition != previousTarget)
 		{
 			if(magnitude <= 8)
 			{
