@@ -90,9 +90,9 @@ public class MoveAround : MonoBehaviour
             }
         }
 
-        // CheckHeatBeat runs before mag is recomputed below, so the pulse uses last frame's
+        // CheckHeartBeat runs before mag is recomputed below, so the pulse uses last frame's
         // distance.
-        CheckHeatBeat();
+        CheckHeartBeat();
         CheckPosition();
         CheckRotation();
 		// if else statement. if there are more then 1 elements in the array target then 
@@ -204,7 +204,7 @@ public class MoveAround : MonoBehaviour
     }
     
     // check the magnitute and change the speed of the heart beat.
-    void CheckHeatBeat()
+    void CheckHeartBeat()
     {
         // At 40 or more the pulse speed stays unchanged, and exactly 15 or 25 gets 0.1.
         if (mag < 40)
