@@ -23,10 +23,10 @@ public class CameraController : MonoBehaviour
 			// Creates a bare CameraController when none has woken yet. Its cam is not set here.
 			if(mInstance == null)
 			{
-				GameObject GM = new GameObject();
-                GM.AddComponent<CameraController>();
-                GM.name = "CameraController"; 
-				mInstance = GM.GetComponent<CameraController>();
+				GameObject newGo = new GameObject();
+                newGo.AddComponent<CameraController>();
+                newGo.name = "CameraController"; 
+				mInstance = newGo.GetComponent<CameraController>();
 			}
 			return mInstance;
 		}
