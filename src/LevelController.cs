@@ -152,26 +152,25 @@ public class LevelController : MonoBehaviour
         GameObject entranceWall = null;
 
         // Range with ints excludes the max, so the pick is any of the walls.
-        int aWall = walls.Length;
+        int wallCount = walls.Length;
 
-        if (aWall > 0)
+        if (wallCount > 0)
         {
-            int randomWall = UnityEngine.Random.Range(0, aWall);
+            int randomWall = UnityEngine.Random.Range(0, wallCount);
             entranceWall = walls[randomWall];
         }
 
         if (entranceWall != null)
         {
-            Vector3 entrancePosition = entranceWall.transform.eulerAngles;
+            Vector3 entranceRotation = entranceWall.transform.eulerAngles;
             Vector3 wallpos = entranceWall.transform.position;
             Vector3 wallscale = entranceWall.transform.localScale;
-            Vector3 postoset = new Vector3(0,0,0);
             float xaxis = 0;
             float zaxis = 0;
             
             // Walls with a y rotation above 0 (0 to 360) get the portal half their z scale along
             // x. Others get it half their z scale along -z, so a wall 4 deep gives an offset of 2.
-            if(entrancePosition.y > 0)
+            if(entranceRotation.y > 0)
             {
             	xaxis = wallscale.z/2;
             }
@@ -180,16 +179,15 @@ public class LevelController : MonoBehaviour
                 zaxis = -(wallscale.z / 2); 
             }
 
-            GameObject portalMenu = (GameObject)GameObject.Instantiate(ObjectManager.LoadResource("Prefabs/", "Portal"));
+            GameObject portal = (GameObject)GameObject.Instantiate(ObjectManager.LoadResource("Prefabs/", "Portal"));
             // cant make the portal rotate by y axis because for some reason it rotates to its own axis 
             // probably due to the 3d shadow.
-            portalMenu.transform.eulerAngles = new Vector3(90f,-entrancePosition.y,0);
+            portal.transform.eulerAngles = new Vector3(90f,-entranceRotation.y,0);
      
-            postoset = new Vector3(wallpos.x + xaxis, portalPositionY, wallpos.z + zaxis);
-			portalMenu.transform.position = postoset;
-            portalMenu.transform.parent = gameObject.transform;
+			portal.transform.position = new Vector3(wallpos.x + xaxis, portalPositionY, wallpos.z + zaxis);
+            portal.transform.parent = gameObject.transform;
 
-            pExit = portalMenu.GetComponentInChildren<PortalExit>();
+            pExit = portal.GetComponentInChildren<PortalExit>();
 
             if (pExit != null)
             {
