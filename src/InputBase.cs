@@ -41,18 +41,14 @@ public class InputBase : MonoBehaviour
 	/// </summary>
 	public KeyCode GetA_Select()
 	{
-		KeyCode result = KeyCode.JoystickButton0;
-		KeyCode keyboardResult = KeyCode.Return;
-		return ControlsBase.InstanceBase.IsControllerConnected ? result : keyboardResult;
+		return ControlsBase.InstanceBase.IsControllerConnected ? KeyCode.JoystickButton0 : KeyCode.Return;
 	}
 	/// <summary>
 	/// Menu back. It uses JoystickButton1 on any joystick, or Escape on the keyboard.
 	/// </summary>
 	public KeyCode GetB_Select()
 	{
-		KeyCode result = KeyCode.JoystickButton1;
-		KeyCode keyboardResult = KeyCode.Escape;
-		return ControlsBase.InstanceBase.IsControllerConnected ? result : keyboardResult;
+		return ControlsBase.InstanceBase.IsControllerConnected ? KeyCode.JoystickButton1 : KeyCode.Escape;
 	}
 	#endregion
 	#region Buttons
@@ -288,43 +284,35 @@ public class InputBase : MonoBehaviour
 	{
 		// Builds an Input Manager axis name, e.g. index 2 gives "LS_X_2". Each such axis must be
 		// defined there, or Input.GetAxis throws.
-		string result = "LS_X_" + index.ToString();
-		return result;
+		return "LS_X_" + index.ToString();
 	}
 	public string LS_Y()
 	{
-		string result = "LS_Y_" + index.ToString();
-		return result;
+		return "LS_Y_" + index.ToString();
 	}
 	public string RS_X()
 	{
-		string result = "RS_X_" + index.ToString();
-		return result;
+		return "RS_X_" + index.ToString();
 	}
 	public string RS_Y()
 	{
-		string result = "RS_Y_" + index.ToString();
-		return result;
+		return "RS_Y_" + index.ToString();
 	}
 	public string DP_X()
 	{
-		string result = "DP_X_" + index.ToString();
-		return result;
+		return "DP_X_" + index.ToString();
 	}
 	public string DP_Y()
 	{
-		string result = "DP_Y_" + index.ToString();
-		return result;
+		return "DP_Y_" + index.ToString();
 	}
 	public string LT()
 	{
-		string result = "LT_" + index.ToString();
-		return result;
+		return "LT_" + index.ToString();
 	}
 	public string RT()
 	{
-		string result = "RT_" + index.ToString();
-		return result;
+		return "RT_" + index.ToString();
 	}
 	#endregion
 	#endregion
