@@ -24,18 +24,18 @@ public class CreditsPanel : MonoBehaviour
 		list = scroll.list;
 		list.sceneItems = new GameObject[length];
 
-		string name = "Container0";
+		string prefix = "Container0";
 
 		// Items are found by name Container00 to Container09; the else branch only applies if
 		// length exceeds 10.
 		for (int i = 0; i < length; ++i)
 		{
-			name = (i < 10) ? "Container0" : "Container";
+			prefix = (i < 10) ? "Container0" : "Container";
 		
-			list.sceneItems[i] = GameObject.Find(name + i);
+			list.sceneItems[i] = GameObject.Find(prefix + i);
 			// Each container is both assigned to sceneItems and added as an item before OnEnable
 			// refreshes the list.
-			list.AddItem(GameObject.Find(name + i));
+			list.AddItem(GameObject.Find(prefix + i));
 		}
 
 		list.OnEnable();
