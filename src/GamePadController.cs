@@ -14,10 +14,10 @@ public class GamePadController : MonoBehaviour
 	private float mLeftRumble = 0.0f;
 	private float mRightRumble = 0.0f;
 	/// <summary>
-	/// Held flags for edge detection, indexed by PlayerControlsBase.Buttons. The array holds 10
-	/// entries, one per value before Max.
+	/// Held flags for edge detection, indexed by PlayerControlsBase.Buttons, one per value before
+	/// Max.
 	/// </summary>
-	bool[] bButtonHeld = new bool[10];
+	bool[] bButtonHeld = new bool[(int)PlayerControlsBase.Buttons.Max];
 	#region Properties
 	public bool[] ButtonHeld
 	{

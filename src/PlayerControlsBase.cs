@@ -85,8 +85,7 @@ public class PlayerControlsBase : MonoBehaviour
 	/// </summary>
 	public bool ButtonDown(bool bBtn, Buttons btn)
 	{
-		// The enum order is used as the slot in gamepad.ButtonHeld, so Max must stay at or below
-		// the array length.
+		// The enum order is used as the slot in gamepad.ButtonHeld.
 		int index = (int)btn;
 		if(bBtn == false)
 		{
